@@ -1,0 +1,14 @@
+CREATE DATABASE IF NOT EXISTS LoginContext;
+GRANT ALL ON LoginContext.* TO 'logincontext'@'127.0.0.1' IDENTIFIED BY 'logincontext';
+CREATE TABLE IF NOT EXISTS LoginContext.Users (
+  Id BIGINT AUTO_INCREMENT PRIMARY KEY,
+  EmployeeId BIGINT NOT NULL,
+  RoleId BIGINT NOT NULL,
+  Username VARCHAR(100),
+  HashKey VARCHAR(100),
+  Password CHAR(64),
+  InsertedOn DATETIME NOT NULL DEFAULT NOW(),
+  UpdatedOn DATETIME,
+  DeletedOn DATETIME,
+  IsDeleted BOOL NOT NULL DEFAULT FALSE
+);

@@ -15,8 +15,6 @@ namespace LoginContext
         /// </summary>
         public static void Register()
         {
-            var thisAssembly = typeof(SwaggerConfig).Assembly;
-
             GlobalConfiguration.Configuration.EnableSwagger(c =>
                 {
                     // One document, version "v1", titled LoginContext.

@@ -4,7 +4,6 @@ using LoginMicroContext.Model;
 using System;
 using System.IO;
 using System.Net.Http;
-using System.Threading.Tasks;
 using System.Web.Http;
 
 namespace LoginContext.Controllers
@@ -18,8 +17,7 @@ namespace LoginContext.Controllers
         {
             Logger.Warning("User Login Started...", "UserLogin");
             // Blocks on the async read; the whole body is needed before the parser runs.
-            Task<Stream> StreamTask = Data.Content.ReadAsStreamAsync();
-            Stream stream = StreamTask.Result;
+            Stream stream = Data.Content.ReadAsStreamAsync().Result;
             var parser = new MultipartFormDataParser(stream);
             // Field names are matched case-sensitively; a missing field yields null.
             string Username = parser.Parameters.Find(x => x.Name.Equals("Username"))?.Data;

@@ -13,11 +13,11 @@ namespace LoginContext.Controllers
     {
         [Route("user")]
         [HttpPost]
-        public AuthenticatedUser UserLogin(HttpRequestMessage Data)
+        public AuthenticatedUser UserLogin(HttpRequestMessage request)
         {
             Logger.Warning("User Login Started...", "UserLogin");
             // Blocks on the async read; the whole body is needed before the parser runs.
-            Stream stream = Data.Content.ReadAsStreamAsync().Result;
+            Stream stream = request.Content.ReadAsStreamAsync().Result;
             var parser = new MultipartFormDataParser(stream);
             // Field names are matched case-sensitively; a missing field yields null.
             string Username = parser.Parameters.Find(x => x.Name.Equals("Username"))?.Data;
